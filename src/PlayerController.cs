@@ -74,7 +74,15 @@ public class PlayerController : MonoBehaviour
         _firstStart = Convert.ToBoolean(PlayerPrefsHelper.GetInt("FirstStart", 0));
         GetComponent<SphereCollider>().enabled = true;
         _started = true;
-        Effects.Instance.StartedGame();
+        if (_firstStart == false)
+        {
+            _tutorStarted = true;
+            Effects.Instance.TutorialStart();
+        }
+        else
+        {
+            Effects.Instance.StartedGame();
+        }
     }
 
     void Update()
@@ -155,6 +163,9 @@ public class PlayerController : MonoBehaviour
             NormalMovePlayer._left = false;
             NormalMovePlayer._centre = true;
             NormalMovePlayer._right = false;
+            _left = false;
+            _centre = true;
+            _right = false;
             NormalMovePlayer.Instance.Move();
             Effects.Instance.GameOver();
             Debug.Log("VSASAL");

@@ -27,6 +27,7 @@ public class SoundsControl : MonoBehaviour
     {
         AudioSourceMain = Camera.main.GetComponent<AudioSource>();
         _soundsOff = Convert.ToBoolean(PlayerPrefsHelper.GetInt("Mute Sound", 0));
+        AudioListener.volume = _soundsOff ? 0.0f : 1.0f;
         SoundImage.sprite = SoundSprites[PlayerPrefsHelper.GetInt("Mute Sound", 0)];
     }
 
