@@ -109,7 +109,7 @@ public class AutoFitCollider : MonoBehaviour
 
     private void CalcWH()
     {
-        rTForm.GetWorldCorners(corners);
+        rTForm.GetLocalCorners(corners);
 
         height = (corners[0] - corners[1]).magnitude;
         width = (corners[0] - corners[3]).magnitude;

@@ -98,7 +98,7 @@ public class LogicStart : MonoBehaviour {
 	}
 
 	public IEnumerator ShowButtons(){
-		showStart = false;
+		showStart = true;
 		while (!show) {
 			Buttons [1].transform.localPosition = Vector3.Lerp (Buttons [1].transform.localPosition, left.transform.localPosition, TimeToShow);
 			Buttons [1].transform.localRotation = Quaternion.Lerp (Buttons [1].transform.localRotation, ButtonQua , TimeToShow);

@@ -15,7 +15,7 @@ public class MovePlayer : MonoBehaviour {
 	public Button buttonPlayer;
 	public RectTransform Player;
 	public Sprite[] playerSprites;
-	bool centre = true, left, right, stopCoroutine;
+	bool centre = true, left, right, stopCoroutine, swiped;
 	float moved, bestScore, TimeToShow, startSwipe;
 	bool showButtonPlay;
 	public RectTransform[] positionToMove;
@@ -81,12 +81,14 @@ public class MovePlayer : MonoBehaviour {
 					if (touch.phase == TouchPhase.Began)
 					{
 						beganTouch = touch.position; 
+						swiped = false;
 					}
 					else if (touch.phase == TouchPhase.Moved)
 					{
 						stopCoroutine = false;
-						if (CheckSwipe(beganTouch, touch.position))
+						if (!swiped && CheckSwipe(beganTouch, touch.position))
 						{
+							swiped = true;
 						
                             if (centre || left || right)
 							{

@@ -94,12 +94,12 @@ public class NewSpawnObstacles : MonoBehaviour
         if(i ==0)
         {
             obstacle.GetComponent<MoveObstacle>().left = true;
-            _centre = true;
+            _left = true;
         }
         else if (i==1)
         {
             obstacle.GetComponent<MoveObstacle>().centre = true;
-            _left = true;
+            _centre = true;
         }
         else if (i==2)
         {
@@ -122,12 +122,12 @@ public class NewSpawnObstacles : MonoBehaviour
         if (i == 0)
         {
             obstacle.GetComponent<MoveObstacle>().left = true;
-            _centre = true;
+            _left = true;
         }
         else if (i == 1)
         {
             obstacle.GetComponent<MoveObstacle>().centre = true;
-            _left = true;
+            _centre = true;
         }
         else if (i == 2)
         {
@@ -146,18 +146,19 @@ public class NewSpawnObstacles : MonoBehaviour
         if ( j == 0)
         {
             obstacle.GetComponent<MoveObstacle>().left = true;
-            _centre = true;
+            _left = true;
         }
         else if (j == 1)
         {
             obstacle.GetComponent<MoveObstacle>().centre = true;
-            _left = true;
+            _centre = true;
         }
         else if (j == 2)
         {
             obstacle.GetComponent<MoveObstacle>().right = true;
             _right = true;
         }
+        _countObstacles += 2;
     }
 
     private IEnumerator SpawnCoroutine()

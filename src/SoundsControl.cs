@@ -27,7 +27,8 @@ public class SoundsControl : MonoBehaviour
     {
         AudioSourceMain = Camera.main.GetComponent<AudioSource>();
         _soundsOff = Convert.ToBoolean(PlayerPrefsHelper.GetInt("Mute Sound", 0));
-        AudioListener.volume = _soundsOff ? 0.0f : 1.0f;
+        _musicOff = Convert.ToBoolean(PlayerPrefsHelper.GetInt("Mute Music", 0));
+        AudioListener.volume = _soundsOff || _musicOff ? 0.0f : 1.0f;
         SoundImage.sprite = SoundSprites[PlayerPrefsHelper.GetInt("Mute Sound", 0)];
     }
 
@@ -58,7 +59,7 @@ public class SoundsControl : MonoBehaviour
         else
         {
             Reset();
-            AudioListener.volume = 1.0f;
+            AudioListener.volume = _musicOff ? 0.0f : 1.0f;
             PlayerPrefsHelper.SetInt("Mute Sound", 0);
         }
         Debug.Log("Volume: " + AudioListener.volume);
@@ -77,7 +78,7 @@ public class SoundsControl : MonoBehaviour
         else
         {
             Reset();
-            AudioListener.volume = 1.0f;
+            AudioListener.volume = _soundsOff ? 0.0f : 1.0f;
             PlayerPrefsHelper.SetInt("Mute Music", 0);
         }
         Debug.Log("Volume: " + AudioListener.volume);

@@ -166,5 +166,6 @@ public class SpawnObstacles : MonoBehaviour {
             _go.GetComponent<MoveObstacle>().right = true;
             right = true;
         }
+        countObstacles += 2;
     }
 }

@@ -42,7 +42,10 @@ public class Tutorial : MonoBehaviour {
     
     void AlphaControl(int i)
     {
-        _timeToAlpha += Time.deltaTime * SpeedAlpha;
+        if(_show || _hide)
+        {
+            _timeToAlpha += Time.deltaTime * SpeedAlpha;
+        }
 
         if(_show)
         {

@@ -204,17 +204,17 @@ namespace UnityEngine
         public Vector2 sizeDelta;
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
-        /// <summary>Bottom left, top left, top right, bottom right, scaled and placed in the world.</summary>
-        public void GetWorldCorners(Vector3[] fourCornersArray)
+        /// <summary>Bottom left, top left, top right, bottom right, in the rect's own space around its pivot.</summary>
+        public void GetLocalCorners(Vector3[] fourCornersArray)
         {
-            float left = -pivot.x * sizeDelta.x * localScale.x;
-            float bottom = -pivot.y * sizeDelta.y * localScale.y;
-            float right = left + sizeDelta.x * localScale.x;
-            float top = bottom + sizeDelta.y * localScale.y;
-            fourCornersArray[0] = position + new Vector3(left, bottom, 0);
-            fourCornersArray[1] = position + new Vector3(left, top, 0);
-            fourCornersArray[2] = position + new Vector3(right, top, 0);
-            fourCornersArray[3] = position + new Vector3(right, bottom, 0);
+            float left = -pivot.x * sizeDelta.x;
+            float bottom = -pivot.y * sizeDelta.y;
+            float right = left + sizeDelta.x;
+            float top = bottom + sizeDelta.y;
+            fourCornersArray[0] = new Vector3(left, bottom, 0);
+            fourCornersArray[1] = new Vector3(left, top, 0);
+            fourCornersArray[2] = new Vector3(right, top, 0);
+            fourCornersArray[3] = new Vector3(right, bottom, 0);
         }
     }
 

@@ -36,6 +36,11 @@ public class ClassicGameTests
         Assert.Contains("Restart (not interactable), ClassicLeft, ClassicRight", screens[3]);
         Assert.Contains("classic player: x 0 y -300 lane centre turn 0 sprite classic waiting", screens[4]);
         Assert.Contains("Restart, ClassicLeft", screens[4]);
+        // The side buttons ease back in at LogicStart's speed: a tenth of a second after the turn
+        // reaches 175 they are still off screen.
+        screens = Launch.Run("tap Start\nwait 3.4\n" + Launch.Frames(20), "", 2).Screens;
+        int turned = System.Array.FindIndex(screens, s => s.Contains("turn 175"));
+        Assert.DoesNotContain("ClassicLeft", Launch.Line(screens[turned + 6], "buttons:"));
     }
 
     [Fact]

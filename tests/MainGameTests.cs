@@ -90,6 +90,8 @@ public class MainGameTests
         Assert.Contains("FirstStart=1", prefs);
         Assert.Matches("log (One|Two)", screens[9]);
         Assert.DoesNotContain("hint:", Launch.Run("tap Play\nwait 3.6\n", prefs).Screens[2]);
+        // A swipe long after the hint is fully shown still fades it out.
+        Assert.DoesNotContain("hint:", Launch.Run("tap Play\nwait 6.5\nswipe right\nwait 1.5\n", "").Screens[4]);
     }
 
     [Fact]
@@ -102,6 +104,8 @@ public class MainGameTests
         Assert.Contains("Mute Sound=1", prefs);
         Assert.Contains("Mute Music=1", prefs);
         Assert.Contains("sound blast at volume 0\n", Launch.Run("tap Play\n", prefs).Screens[1]);
+        // Music back on leaves the muted sound muted.
+        Assert.Contains("log Volume: 0\n", Launch.Run("tap Music\nwait 1\ntap Music\n", "Mute Sound=1").Screens[3]);
     }
 
     [Fact]
