@@ -1,7 +1,7 @@
  using UnityEngine;
 
 /// <summary>
-/// This will automatically size the collidar the same as the image control it is attached to..
+/// This will automatically size the collider the same as the image control it is attached to..
 /// </summary>
 [ExecuteInEditMode]
 public class AutoFitCollider : MonoBehaviour

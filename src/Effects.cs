@@ -30,7 +30,7 @@ public class Effects : MonoBehaviour
     public RectTransform _left;
     public RectTransform _right;
 
-    private Color _aplha = new Color(0,0,0,0);
+    private Color _transparent = new Color(0,0,0,0);
     private Color _buttonColor = new Color(1, 1, 1, 1);
     private Image[] _buttonsImages ;
 
@@ -124,11 +124,11 @@ public class Effects : MonoBehaviour
         {
             TutorAndShare[0].transform.localPosition = Vector3.Lerp(TutorAndShare[0].transform.localPosition, _leftOver.transform.localPosition, _timeToHide);
             TutorAndShare[0].transform.localEulerAngles = Vector3.Lerp(TutorAndShare[0].transform.localEulerAngles, new Vector3(0, 0, 180), _timeToHide);
-            _buttonsImages[0].color = Color.Lerp(_buttonsImages[0].color, _aplha, _timeToHide * 3);
+            _buttonsImages[0].color = Color.Lerp(_buttonsImages[0].color, _transparent, _timeToHide * 3);
 
             TutorAndShare[1].transform.localPosition = Vector3.Lerp(TutorAndShare[1].transform.localPosition, _rightOver.transform.localPosition, _timeToHide);
             TutorAndShare[1].transform.localEulerAngles = Vector3.Lerp(TutorAndShare[1].transform.localEulerAngles, new Vector3(0, 0, -180), _timeToHide);
-            _buttonsImages[1].color = Color.Lerp(_buttonsImages[1].color, _aplha, _timeToHide * 3);
+            _buttonsImages[1].color = Color.Lerp(_buttonsImages[1].color, _transparent, _timeToHide * 3);
            
             yield return null;
         }

@@ -125,9 +125,9 @@ public class MovePlayer : MonoBehaviour {
 	private bool CheckSwipe(Vector2 beganPosition, Vector2 endPosition)
 	{
 		// The length is in inches; 0.25 inch is 100 pixels at 400 dpi.
-		float switeLength = Mathf.Abs((beganPosition - endPosition).x) / Screen.dpi;
+		float swipeLength = Mathf.Abs((beganPosition - endPosition).x) / Screen.dpi;
 
-		if (switeLength > 0.25f) //swipe mininmum length exceeded
+		if (swipeLength > 0.25f) //swipe minimum length exceeded
 		{
 
 			// A positive value means the finger moved left. From centre a rightward swipe picks

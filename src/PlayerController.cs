@@ -29,31 +29,31 @@ public class PlayerController : MonoBehaviour
 
     bool CheckSwipe(Vector2 beganPosition, Vector2 endPosition)
     {
-        float extX = Mathf.Abs(beganPosition.x - endPosition.x);
-        extX = extX / Screen.dpi;
+        float swipeLength = Mathf.Abs(beganPosition.x - endPosition.x);
+        swipeLength = swipeLength / Screen.dpi;
 
-        if (extX > 0.5f && _swipe == false)
+        if (swipeLength > 0.5f && _swipe == false)
         {
-            float tmp = (beganPosition.x - endPosition.x) / Screen.dpi;
-            if (tmp < 0 && _centre == true)
+            float swipe = (beganPosition.x - endPosition.x) / Screen.dpi;
+            if (swipe < 0 && _centre == true)
             {
                 _right = true;
                 _centre = false;
                 _left = false;
             }
-            else if (tmp > 0 && _centre == true)
+            else if (swipe > 0 && _centre == true)
             {
                 _left = true;
                 _centre = false;
                 _right = false;
             }
-            else if (tmp < 0 && _left == true)
+            else if (swipe < 0 && _left == true)
             {
                 _centre = true;
                 _right = false;
                 _left = false;
             }
-            else if (tmp > 0 && _right == true)
+            else if (swipe > 0 && _right == true)
             {
                 _centre = true;
                 _right = false;
