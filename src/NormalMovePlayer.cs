@@ -17,8 +17,6 @@ public class NormalMovePlayer : MonoBehaviour
 
     public float _timeToMove;
     public float _timeToSwipe;
-
-    private Vector3 _tmp;
     
     void Awake ()
     {

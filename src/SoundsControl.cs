@@ -20,7 +20,7 @@ public class SoundsControl : MonoBehaviour
 
     private bool _startedCoroutine;
 
-    private Vector3 _tmp;
+    private Vector3 _angles;
     private float _timeRotate;
 
     void Awake()
@@ -32,7 +32,7 @@ public class SoundsControl : MonoBehaviour
         SoundImage.sprite = SoundSprites[PlayerPrefsHelper.GetInt("Mute Sound", 0)];
     }
 
-    void Reset()
+    void StartRotate()
     {
         _timeRotate = 0.0f;
         _setRotate = true;
@@ -51,14 +51,14 @@ public class SoundsControl : MonoBehaviour
         _soundsOff = !_soundsOff;
         if(_soundsOff)
         {
-            Reset();
+            StartRotate();
             AudioListener.volume = 0.0f;
             PlayerPrefsHelper.SetInt("Mute Sound", 1);
             
         }
         else
         {
-            Reset();
+            StartRotate();
             AudioListener.volume = _musicOff ? 0.0f : 1.0f;
             PlayerPrefsHelper.SetInt("Mute Sound", 0);
         }
@@ -71,13 +71,13 @@ public class SoundsControl : MonoBehaviour
         _musicOff = !_musicOff;
         if (_musicOff)
         {
-            Reset();
+            StartRotate();
             AudioListener.volume = 0.0f;
             PlayerPrefsHelper.SetInt("Mute Music", 1);
         }
         else
         {
-            Reset();
+            StartRotate();
             AudioListener.volume = _soundsOff ? 0.0f : 1.0f;
             PlayerPrefsHelper.SetInt("Mute Music", 0);
         }
@@ -89,11 +89,11 @@ public class SoundsControl : MonoBehaviour
     {
         while(_setRotate)
         {
-            _tmp.Set(_timeRotate * 360, 0.0f, 0.0f);
-            SoundImage.transform.rotation = Quaternion.Euler(_tmp);
+            _angles.Set(_timeRotate * 360, 0.0f, 0.0f);
+            SoundImage.transform.rotation = Quaternion.Euler(_angles);
             if(_soundsOff)
             {
-                if (_tmp.x > 90 && !_setSprite)
+                if (_angles.x > 90 && !_setSprite)
                 {
                     SoundImage.sprite = SoundSprites[1];
                     _setSprite = true;
@@ -101,7 +101,7 @@ public class SoundsControl : MonoBehaviour
             }
             else
             {
-                if (_tmp.x > 90 && !_setSprite)
+                if (_angles.x > 90 && !_setSprite)
                 {
                     SoundImage.sprite = SoundSprites[0];
                     _setSprite = true;
