@@ -160,8 +160,7 @@ public class Effects : MonoBehaviour
                 TextLoseScore.text = "Score: \n" + Score.ToString("N0");
                 TextBestScoreCanvas.text = "BEST SCORE: " + BestScore.ToString("N0");
 
-                bool isLoaded = AMEvents.Ad.Interstitial.IsInterstitialLoaded();
-                if(isLoaded)
+                if(AMEvents.Ad.Interstitial.IsInterstitialLoaded())
                 {
                     AMEvents.AMEvents.OnApplicationInactive();
                 }

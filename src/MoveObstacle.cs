@@ -57,12 +57,12 @@ public class MoveObstacle : MonoBehaviour
 			}
 			if (NormalMovePlayer._right && _limit && centre) {
 				_limit = false;
-				Tutorial.NumberObstacle = ++Tutorial.NumberObstacle;
+				++Tutorial.NumberObstacle;
 				PlayerController._moveActive = false;
 				NewSpawnObstacles.Instance.TimeSpawn = 0;
 			} else if (NormalMovePlayer._centre && _limit && right) {
 				_limit = false;
-				Tutorial.NumberObstacle = ++Tutorial.NumberObstacle;
+				++Tutorial.NumberObstacle;
 				PlayerController._moveActive = false;
 				PlayerController._tutorStarted = false;
 				PlayerPrefsHelper.SetInt ("FirstStart", 1);
