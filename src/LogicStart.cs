@@ -27,7 +27,7 @@ public class LogicStart : MonoBehaviour {
 	void Awake() {
 
 		Instance = this;
-		ButtonQua = new Quaternion (0f, 0f, 0f, 1f);
+		ButtonQua = Quaternion.identity;
 		leftButtonQuaR = new Quaternion (0f, 0f, 180f, 1f);
 		rightButtonQuaR = new Quaternion (0f, 0f, -180f, 1f);
 	}

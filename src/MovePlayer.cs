@@ -215,7 +215,7 @@ public class MovePlayer : MonoBehaviour {
 		TimeToShow = 0f;
 		showButtonPlay = true;
 		while (showButtonPlay) {
-			Player.localRotation = Quaternion.Lerp (Player.localRotation, new Quaternion (0f, 0f, 0, 1f), TimeToShow);
+			Player.localRotation = Quaternion.Lerp (Player.localRotation, Quaternion.identity, TimeToShow);
 			Player.localScale = Vector3.Lerp (Player.localScale, scalePlayer, 0.1f);
 			if (Player.localEulerAngles.y < 90f && bestScoreText.gameObject.activeSelf) {
 				scoreText.gameObject.SetActive (false);
